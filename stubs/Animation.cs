@@ -44,16 +44,6 @@ namespace UnityEngine
             get { return length > 0 ? time / length : 0; }
             set { time = value * length; }
         }
-
-        internal AnimationState Copy()
-        {
-            AnimationState s = new AnimationState(clip, name);
-            s.speed = speed;
-            s.time = time;
-            s.wrapMode = wrapMode;
-            s.playing = playing;
-            return s;
-        }
     }
 
     public class Animation : Behaviour, IEnumerable
@@ -61,6 +51,7 @@ namespace UnityEngine
         private List<AnimationState> states = new List<AnimationState>();
 
         public AnimationClip clip { get; set; }
+        // Kept for the scripts that set it; the stand-in starts nothing by itself (the host or a script calls Play).
         public bool playAutomatically { get; set; } = true;
         public WrapMode wrapMode { get; set; }
 
@@ -142,12 +133,10 @@ namespace UnityEngine
             return states.ToArray().GetEnumerator();
         }
 
-        private void Awake()
+        internal override void EngineAwake()
         {
-            if (playAutomatically)
-            {
+            if (playAutomatically && clip != null)
                 Play();
-            }
         }
 
         internal override void EngineTick(float deltaTime)
@@ -171,7 +160,8 @@ namespace UnityEngine
         internal override void EngineCloned()
         {
             base.EngineCloned();
-            states = states.ConvertAll(s => s.Copy());
+            // States are run-time state: the clone gets fresh ones for the same clips, as in Unity.
+            states = states.ConvertAll(s => new AnimationState(s.clip, s.name));
         }
     }
 }

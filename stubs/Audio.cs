@@ -15,6 +15,7 @@ namespace UnityEngine
         public float volume { get; set; } = 1;
         public float pitch { get; set; } = 1;
         public bool loop { get; set; }
+        // Kept for the scripts that set it; the stand-in starts nothing by itself (the host or a script calls Play).
         public bool playOnAwake { get; set; } = true;
         public float time { get; set; }
 
@@ -39,12 +40,10 @@ namespace UnityEngine
             time = 0;
         }
 
-        private void Awake()
+        internal override void EngineAwake()
         {
             if (playOnAwake)
-            {
                 Play();
-            }
         }
 
         internal override void EngineTick(float deltaTime)

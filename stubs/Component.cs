@@ -79,6 +79,13 @@ namespace UnityEngine
             awoken = true;
             if (this is MonoBehaviour mb)
                 EngineHost.Invoke(mb, "Awake", null, false);
+            else
+                EngineAwake();
+        }
+
+        /// <summary>What an engine component does when its object wakes (media that play on their own start).</summary>
+        internal virtual void EngineAwake()
+        {
         }
     }
 

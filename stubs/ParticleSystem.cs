@@ -5,7 +5,6 @@ namespace UnityEngine
     {
         private bool playing;
 
-        public bool playOnAwake { get; set; } = true;
         public bool enableEmission { get; set; } = true;
 
         public bool isPlaying
@@ -21,14 +20,6 @@ namespace UnityEngine
         public void Stop()
         {
             playing = false;
-        }
-
-        private void Awake()
-        {
-            if (playOnAwake)
-            {
-                Play();
-            }
         }
     }
 }
