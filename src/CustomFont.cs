@@ -16,7 +16,8 @@ public class CustomFont : MonoBehaviour
     public  enum EFontAlign
     {
         efa_center,
-        efa_top_down
+        efa_top_down,
+        efa_left
     }
 
     private Dictionary<char, SpriteGameObject>  glyphNameToObject =     new Dictionary<char,SpriteGameObject>();
@@ -212,12 +213,13 @@ public class CustomFont : MonoBehaviour
 
 		switch (align)
 		{
+            case EFontAlign.efa_left:
             case EFontAlign.efa_center:
                 {
                     // Glyphs use an upper-left origin, so the row starts half its total width to
-                    // the left and moves up half the average glyph height. For three 20x30 glyphs
-                    // at scale 1 that is xoffs -30 and yoffs 15.
-                    float xoffs = -((float)width) / 2;
+                    // the left (at the origin when left-aligned) and moves up half the average
+                    // glyph height. For three 20x30 glyphs at scale 1 that is xoffs -30 and yoffs 15.
+                    float xoffs = (align == EFontAlign.efa_left) ? 0 : -((float)width) / 2;
                     float yoffs = str.Length == 0 ? 0 : (((float)height / str.Length) * 0.5f);
                     xoffs *= vecScale.x;
                     yoffs *= vecScale.y;
@@ -289,9 +291,10 @@ public class CustomFont : MonoBehaviour
 
         switch (align)
         {
+            case EFontAlign.efa_left:
             case EFontAlign.efa_center:
             {
-                float xoffs = -((float)width) / 2;
+                float xoffs = (align == EFontAlign.efa_left) ? 0 : -((float)width) / 2;
                 // height grows by glyphGoHeight only for mapped chars but is divided by the full
                 // length, so skipped chars lower the vertical offset.
                 float yoffs = str.Length == 0 ? 0 : (((float)height / str.Length) * 0.5f);

@@ -83,7 +83,7 @@ namespace UnityEngine
                 if (mb.awoken && !mb.started && mb.Runs)
                 {
                     mb.started = true;
-                    if (Call(mb, "Start", null) is IEnumerator routine)
+                    if (FindMethod(mb.GetType(), "Start", 0) != null && Call(mb, "Start", null) is IEnumerator routine)
                         mb.StartCoroutine(routine);
                 }
             foreach (MonoBehaviour mb in Running<MonoBehaviour>())

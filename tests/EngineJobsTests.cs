@@ -73,7 +73,7 @@ public class EngineJobsTests
 
 		mgr.DoDialog("first", Vector3.zero, 3f);
 		mgr.DoDialog("second", Vector3.zero, 1f);
-		var popups = new List<TextMesh>(Object.FindObjectsOfType<TextMesh>());
+		var popups = new List<TextMesh>(UnityEngine.Object.FindObjectsOfType<TextMesh>());
 		popups.RemoveAll(t => t.transform.parent == null || t.transform.localPosition.z != -2);
 		Assert.Equal(new[] { "first", "second" }, popups.ConvertAll(t => t.text));
 		Assert.Equal(new Vector3(0, 10, 0), popups[0].transform.parent.position);
