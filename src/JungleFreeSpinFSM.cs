@@ -15,8 +15,8 @@ public class JungleFreeSpinFSM : ReelControlFSM, IBonus, IMathClient
     private const int cFreeSpinRetriggerCount = 5;
 
     /// <summary>
-    /// Keyed by multiplier value; ShowOzMultiplierRoutine looks up SpecialMultiplier here and
-    /// throws if that key was never added.
+    /// Keyed by multiplier value, filled in Awake from ozAnimationKeys/ozAnimationClips;
+    /// ShowOzMultiplierRoutine looks up SpecialMultiplier here and throws if that key is missing.
     /// </summary>
     private Dictionary<int, AnimationClip> multToAnimClip = new Dictionary<int, AnimationClip>();
 
@@ -158,7 +158,7 @@ public class JungleFreeSpinFSM : ReelControlFSM, IBonus, IMathClient
             JungleFreeSpinFSM jfs = t as JungleFreeSpinFSM;
             jfs.arrowMagic.Stop();
             // retrigPosIndex is kept from entry so the same symbol is reset here.
-            jfs.rgoList[4].ResetSymbolAnimation(retrigPosIndex);
+            jfs.rgoList[4].ResetSymbolAnimation(retrigPosIndex, false);
         }
 
     }
@@ -231,7 +231,38 @@ public class JungleFreeSpinFSM : ReelControlFSM, IBonus, IMathClient
     #endregion
     public override void InitFSM()
     {
-        base.InitFSM();
+        fsm = new FSMSystem<ReelControlFSM>();
+        IdleState idleState = new IdleState();
+        CamIntroState introState = new CamIntroState();
+        JungleFSReadyState fsReadyState = new JungleFSReadyState();
+        JungleReadyState readyState = new JungleReadyState();
+        JungleSpinningState spinningState = new JungleSpinningState();
+        JungleEvalState evalState = new JungleEvalState();
+        RetriggerState retriggerState = new RetriggerState();
+        BonusDoneState bonusDoneState = new BonusDoneState();
+        ContinueState continueState = new ContinueState();
+        fsm.AddState(idleState);
+        fsm.AddState(introState);
+        fsm.AddState(fsReadyState);
+        fsm.AddState(readyState);
+        fsm.AddState(spinningState);
+        fsm.AddState(evalState);
+        fsm.AddState(retriggerState);
+        fsm.AddState(bonusDoneState);
+        fsm.AddState(continueState);
+
+        idleState.AddTransition(StartSpinsTransition, introState);
+        introState.AddTransition(TimerWaitTransition, fsReadyState);
+        fsReadyState.AddTransition(NoSpinsLeftTransition, bonusDoneState);
+        fsReadyState.AddTransition(AlwaysTransition, readyState);
+        readyState.AddTransition(SpinTransition, spinningState);
+        spinningState.AddTransition(ReelsDoneTransition, evalState);
+        evalState.AddTransition(RetriggerTransition, retriggerState);
+        evalState.AddTransition(NoWinJungleFSTransition, fsReadyState);
+        evalState.AddTransition(TimerWaitTransition, fsReadyState);
+        retriggerState.AddTransition(TimerWaitTransition, fsReadyState);
+        bonusDoneState.AddTransition(TimerWaitTransition, continueState);
+        continueState.AddTransition(ContinueTransition, idleState);
     }
 
     protected override void PlayRandomSpinSound()
@@ -290,6 +321,8 @@ public class JungleFreeSpinFSM : ReelControlFSM, IBonus, IMathClient
         // The generator must exist before base.Awake, which may use it.
         if (rng == null)
             rng = RandomMgr.FindMgr();
+        for (int i = 0; i < ozAnimationKeys.Length; i++)
+            multToAnimClip[ozAnimationKeys[i]] = ozAnimationClips[i];
         base.Awake();
     }
 

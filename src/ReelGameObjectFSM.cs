@@ -439,6 +439,7 @@ public class ReelGameObjectFSM : MonoBehaviour, IReelGameObject {
 	{
 		Debug.LogError("Spin called!!!!!");
 		spin = true;
+		doneSpinning = false;
 	}
 	
 	public bool KeepSpinning
@@ -679,7 +680,7 @@ public class ReelGameObjectFSM : MonoBehaviour, IReelGameObject {
 	
 	public Transform GetTransformAtIndex(int idx)
 	{
-		return null;
+		return GetGameObjectAtIndex(idx).transform;
 	}
 	
 	public int SymbolsVisible { get { return -1; } set {} }
