@@ -286,27 +286,27 @@ public class BeerGlassBonusController : MonoBehaviour {
 			vals.Add(20);
 			vals.Add(25);
 			
-			creditValues.Add(vals);
+			creditValues.Add(new List<int>(vals));
 
 			for (int i = 0; i < vals.Count; ++i) {
 				vals[i] *= 2;
 			}
-			creditValues.Add(vals);
+			creditValues.Add(new List<int>(vals));
 			
 			for (int i = 0; i < vals.Count; ++i) {
 				vals[i] *= 2;
 			}
-			creditValues.Add(vals);
+			creditValues.Add(new List<int>(vals));
 
 			for (int i = 0; i < vals.Count; ++i) {
 				vals[i] *= 2;
 			}
-			creditValues.Add(vals);
+			creditValues.Add(new List<int>(vals));
 
 			for (int i = 0; i < vals.Count; ++i) {
 				vals[i] *= 2;
 			}
-			creditValues.Add(vals);
+			creditValues.Add(new List<int>(vals));
 
 			doIt = false;
 			PerformBonus(creditValues, true, 1);
