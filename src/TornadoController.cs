@@ -5,12 +5,12 @@ using UnityEngine;
 
 /// <summary>
 /// Drives a tornado across the reels through a small state machine: init, start, then either the
-/// house drop or the plain sweep, then done.
+/// house drop and a visit to each listed stop, or the plain sweep, then done.
 /// </summary>
 public class TornadoController : MonoBehaviour {
 	/// <summary>
-	/// Called with a reel stop index as the tornado reaches it, and with -1 once the whole effect
-	/// has finished.
+	/// Called with a stop's position in the stop list as the tornado reaches it, and with -1 once
+	/// the whole effect has finished.
 	/// </summary>
 	public delegate void   ReachedStop(int stopIndex);
 
@@ -119,8 +119,8 @@ public class TornadoController : MonoBehaviour {
 		{
 			kansasCam.enabled = false;			
 		}
-		// HouseAnticDoneTrans waits on this flag, so the state machine only reaches the done state
-		// once the fade back has finished.
+		// HouseAnticDoneTrans waits on this flag, so the state machine only leaves the house or sweep
+		// state once the fade back has finished.
 		fadingRoutineActive = false;
 	}
 
@@ -271,7 +271,9 @@ public class TornadoController : MonoBehaviour {
 		initState.AddTransition(StartTransition, startState);
 		startState.AddTransition(TornadoHouseTrans, startHouseState);
 		startState.AddTransition(TrackTrans, startTrackState);
-		startHouseState.AddTransition(HouseAnticDoneTrans, doneState);
+		startHouseState.AddTransition(HouseAnticDoneTrans, endHouseState);
+		endHouseState.AddTransition(ReachedLastStopTrans, doneState);
+		endHouseState.AddTransition(ReachedStopTrans, endHouseState);
 		startTrackState.AddTransition(HouseAnticDoneTrans, doneState);
 	}
 
