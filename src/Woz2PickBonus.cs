@@ -1393,9 +1393,8 @@ public class Woz2PickBonus : MonoBehaviour, IBonus, ICamera, IPick
 		
 		public override void DoBeforeLeaving (Woz2PickBonus t)
 		{
-			// The free-spin total replaces creditsWon rather than adding to it. This relies on the
-			// free-spin bonus reporting a total that already includes the pick credits.
-			t.creditsWon = t.freeSpin.GetCreditsWon();
+			// The free-spin win is added to the pick and gem credits already won.
+			t.creditsWon += t.freeSpin.GetCreditsWon();
 
 			t.witchSteamPS.gameObject.SetActive( false );
 			t.witchFirePS.gameObject.SetActive( false );
