@@ -1811,12 +1811,12 @@ public class JunglePickBonusFSM : MonoBehaviour, IBonus, ICamera, IPick
         maskModifierWListList.Add(weightedListDict["PICK_BONUS_GOLDEN_MASK_MODIFIER_FS"]);
         maskModifierWListList.Add(weightedListDict["PICK_BONUS_GOLDEN_MASK_MODIFIER_WHEEL"]);
 
-        wheelBonusAllJaneList = weightedListDict["WHEEL_BONUS_ALL_JANE_VALS"];
+        wheelBonusAllJaneList = weightedListDict["WHEEL_BONUS_ALL_KEG_VALS"];
         wheelBonusNormalList_1 = weightedListDict["WHEEL_BONUS_NORMAL_VALS_1"];
         wheelBonusNormalList_1plus = weightedListDict["WHEEL_BONUS_NORMAL_VALS_1PLUS"];
         wheelBonusAllProgsList = weightedListDict["WHEEL_BONUS_ALL_PROGS_VALS"];
         wheelHighValsWList = weightedListDict["WHEEL_BONUS_ALL_HIGH_VALS"];
-        wheelTarzanSaveJaneMultWList = weightedDictList["WHEEL_BONUS_TARZAN_SAVE_JANE_MULT_VALS"];
+        wheelTarzanSaveJaneMultWList = weightedDictList["WHEEL_BONUS_GIRL_SAVE_KEG_MULT_VALS"];
         awardValsWList = weightedListDict["PICK_BONUS_AWARD_RESULT"];
 
         jungleWheelSpin.SetMath(wheelBonusAllJaneList,

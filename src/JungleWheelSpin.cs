@@ -196,6 +196,8 @@ public class JungleWheelSpin : MonoBehaviour, IMathClient
         this.sliceToCreditAward.Add(EWheelSlice.EWS_Scarecrow, 200);
 
         // A zero award adds nothing on a stop, since only positive awards are counted.
+        this.sliceToCreditAward.Add(EWheelSlice.EWS_Fail, 0);
+        this.sliceToCreditAward.Add(EWheelSlice.EWS_Tarzan, 0);
         this.sliceToCreditAward.Add(EWheelSlice.EWS_FS_Trigger, 0);
         this.sliceToCreditAward.Add(EWheelSlice.EWS_FS_Num_Spins, 5);
         this.sliceToCreditAward.Add(EWheelSlice.EWS_BeerBonus, 0);

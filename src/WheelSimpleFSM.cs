@@ -692,6 +692,14 @@ public class WheelSimpleFSM : MonoBehaviour, IWheel {
 		
 		int credits = initialCredits;
 		this.betPerLine = betPerLine;
+		awardValues = new int[ wheelValues[ 0 ].Length ];
+		valueToStopIndexDict.Clear();
+		for( int i = 0; i < awardValues.Length; ++i ) {
+			awardValues[ i ] = wheelValues[ 0 ][ i ] * betPerLine;
+			if( !valueToStopIndexDict.ContainsKey( awardValues[ i ] ) )
+				valueToStopIndexDict[ awardValues[ i ] ] = new List<int>();
+			valueToStopIndexDict[ awardValues[ i ] ].Add( i );
+		}
 		
 		int bet = rng.ValueFromWeighted( wheelValWList[ this.numScatters ] ) * betPerLine;
 		int optIndexCount = valueToStopIndexDict[ bet ].Count;
