@@ -5,14 +5,12 @@ namespace UnityEngine
 {
     public class Camera : Behaviour
     {
-        public float depth;
-
         public static Camera main
         {
             get
             {
                 foreach (Camera cam in allCameras)
-                    if (cam.tag == "MainCamera")
+                    if (cam.gameObject.tag == "MainCamera")
                         return cam;
                 return null;
             }
@@ -37,16 +35,10 @@ namespace UnityEngine
             return new Vector3(position.x - cam.x + Screen.width / 2f, position.y - cam.y + Screen.height / 2f, position.z - cam.z);
         }
 
-        public Vector3 ScreenToWorldPoint(Vector3 position)
-        {
-            Vector3 cam = transform.position;
-            return new Vector3(position.x + cam.x - Screen.width / 2f, position.y + cam.y - Screen.height / 2f, position.z + cam.z);
-        }
-
         public Ray ScreenPointToRay(Vector3 pos)
         {
-            Vector3 origin = ScreenToWorldPoint(new Vector3(pos.x, pos.y, 0f));
-            return new Ray(origin, Vector3.forward);
+            Vector3 cam = transform.position;
+            return new Ray(new Vector3(pos.x + cam.x - Screen.width / 2f, pos.y + cam.y - Screen.height / 2f, cam.z), Vector3.forward);
         }
     }
 }

@@ -26,16 +26,6 @@ namespace UnityEngine
             set { SystemInfo.deviceUniqueIdentifier = value; }
         }
 
-        public static int ScreenWidth
-        {
-            set { Screen.width = value; }
-        }
-
-        public static int ScreenHeight
-        {
-            set { Screen.height = value; }
-        }
-
         /// <summary>Empties the scene and clears time, input and what was recorded.</summary>
         public static void Reset()
         {

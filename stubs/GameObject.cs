@@ -202,14 +202,6 @@ namespace UnityEngine
                 Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
 
-        public static GameObject Find(string name)
-        {
-            foreach (GameObject g in EngineHost.FindAll(typeof(GameObject)))
-                if (g.name == name)
-                    return g;
-            return null;
-        }
-
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {
             var found = new List<GameObject>();
@@ -219,9 +211,5 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        public bool CompareTag(string tag)
-        {
-            return this.tag == tag;
-        }
     }
 }

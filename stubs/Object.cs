@@ -81,11 +81,6 @@ namespace UnityEngine
                 obj.destroyed = true;
         }
 
-        public static void DestroyImmediate(Object obj)
-        {
-            Destroy(obj);
-        }
-
         public static T Instantiate<T>(T original) where T : Object
         {
             return (T)Instantiate((Object)original);
@@ -102,18 +97,6 @@ namespace UnityEngine
             }
             Object copy = (Object)CloneFields(original, null);
             copy.EngineCloned();
-            return copy;
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            Object copy = Instantiate(original);
-            Transform t = copy is GameObject g ? g.transform : (copy as Component)?.transform;
-            if (t != null)
-            {
-                t.position = position;
-                t.rotation = rotation;
-            }
             return copy;
         }
 
@@ -177,7 +160,7 @@ namespace UnityEngine
             return copy;
         }
 
-        // Copies what Unity serializes (public and [SerializeField] fields) plus the engine's own state;
+        // Copies what Unity serializes (public fields) plus the engine's own state;
         // arrays and lists get new containers, and references into the cloned hierarchy point at the clones.
         private static void CopyFields(object from, object to, Dictionary<Object, Object> map)
         {
@@ -186,7 +169,7 @@ namespace UnityEngine
                 bool engineType = t.Assembly == typeof(Object).Assembly;
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (!engineType && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null)
+                    if (!engineType && !f.IsPublic)
                         continue;
                     if (f.GetCustomAttribute<NonSerializedAttribute>() != null || f.IsInitOnly)
                         continue;
@@ -249,16 +232,6 @@ namespace UnityEngine
         {
             return FindObjectsOfType(type);
         }
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class SerializeField : Attribute
-    {
-    }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class HideInInspector : Attribute
-    {
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]

@@ -67,11 +67,6 @@ namespace UnityEngine
             set { SetColor("_Color", value); }
         }
 
-        public bool HasProperty(string name)
-        {
-            return floats.ContainsKey(name) || colors.ContainsKey(name) || (name == "_MainTex" && mainTexture != null);
-        }
-
         public void SetFloat(string name, float value)
         {
             floats[name] = value;

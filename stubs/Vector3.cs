@@ -74,17 +74,6 @@ namespace UnityEngine
             return (na * Mathf.Cos(angle) + side * Mathf.Sin(angle)) * Mathf.Lerp(lenA, lenB, t);
         }
 
-        public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
-        {
-            Vector3 d = target - current;
-            float sq = d.sqrMagnitude;
-            if (sq == 0f || (maxDistanceDelta >= 0f && sq <= maxDistanceDelta * maxDistanceDelta))
-            {
-                return target;
-            }
-            return current + d / Mathf.Sqrt(sq) * maxDistanceDelta;
-        }
-
         public static float Distance(Vector3 a, Vector3 b)
         {
             return (a - b).magnitude;
