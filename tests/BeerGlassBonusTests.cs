@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static SceneKit;
 
 namespace ClassesTests
 {
@@ -17,24 +18,11 @@ namespace ClassesTests
 			EngineHost.Reset();
 		}
 
-		private static Transform Place(string name, Transform parent, float x, float y)
-		{
-			Transform t = new GameObject(name).transform;
-			t.parent = parent;
-			t.localPosition = new Vector3(x, y, 0);
-			return t;
-		}
-
 		private static GameObject Part(string name, Transform parent)
 		{
-			GameObject go = Place(name, parent, 0, 0).gameObject;
+			GameObject go = Go(name, parent);
 			go.AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("BeerReveal"));
 			return go;
-		}
-
-		private static void Sounds()
-		{
-			Kit.Add<SoundMgr>("sound").clips = sounds.Select(n => new AudioClip { name = n, length = 1f }).ToArray();
 		}
 
 		// The glass prefab: an inactive object holding the glass with its beer, pour, bubbles and number places.
@@ -43,47 +31,47 @@ namespace ClassesTests
 			GameObject root = new GameObject("beerGlass");
 			root.SetActive(false);
 			BeerGlassFSM g = root.AddComponent<BeerGlassFSM>();
-			g.startXfm = Place("start", root.transform, -600, 0);
-			g.targetXfm = Place("target", root.transform, 0, 0);
-			g.beerGlassGO = Place("glass", root.transform, 0, 0).gameObject;
+			g.startXfm = Go("start", root.transform, -600, 0).transform;
+			g.targetXfm = Go("target", root.transform).transform;
+			g.beerGlassGO = Go("glass", root.transform);
 			Transform glass = g.beerGlassGO.transform;
 			g.glassPF = Part("glassMesh", glass);
 			g.beerPF = Part("beer", glass);
 			g.pourPF = Part("pour", glass);
-			g.bubblesPF = Place("bubbles", glass, 0, 0).gameObject;
+			g.bubblesPF = Go("bubbles", glass);
 			g.bubblesPF.AddComponent<ParticleSystem>();
-			g.pourStartXfm = Place("pourStart", glass, 0, 40);
-			g.pourStopXfm = Place("pourStop", glass, 0, 120);
-			g.foamStart = Place("foamStart", glass, 0, -100);
-			g.foamStop = Place("foamStop", glass, 0, 100);
+			g.pourStartXfm = Go("pourStart", glass, 0, 40).transform;
+			g.pourStopXfm = Go("pourStop", glass, 0, 120).transform;
+			g.foamStart = Go("foamStart", glass, 0, -100).transform;
+			g.foamStop = Go("foamStop", glass, 0, 100).transform;
 			g.fontPositions = new Transform[4];
 			for (int i = 0; i < 4; i++)
-				g.fontPositions[i] = Place("level" + i, glass, 0, -75 + 50 * i);
+				g.fontPositions[i] = Go("level" + i, glass, 0, -75 + 50 * i).transform;
 			return g;
 		}
 
 		private void BuildScene()
 		{
-			Sounds();
-			CustomFont font = Kit.SpriteFont();
-			bonus = Kit.Add<BeerGlassBonusController>("beerBonus");
+			Sounds("sound", 1f, sounds);
+			CustomFont font = SpriteFont();
+			bonus = Add<BeerGlassBonusController>("beerBonus");
 			bonus.bonusCamera = bonus.gameObject.AddComponent<Camera>();
 			bonus.glassPrefab = GlassPrefab().gameObject;
-			bonus.glassStartingXFM = Place("glassStart", null, -700, 0);
-			bonus.glassEndingXFMS = Enumerable.Range(0, 5).Select(i => Place("glassEnd" + i, null, -400 + 200 * i, 0)).ToArray();
+			bonus.glassStartingXFM = Go("glassStart", null, -700, 0).transform;
+			bonus.glassEndingXFMS = Enumerable.Range(0, 5).Select(i => Go("glassEnd" + i, null, -400 + 200 * i, 0).transform).ToArray();
 			bonus.bonusMeterBG = new GameObject("meterBG");
-			bonus.bonusMeterUpClip = Kit.Clip("meterUp", 0.5f);
-			bonus.bonusMeterDownClip = Kit.Clip("meterDown", 0.5f);
-			meterAnim = Kit.Anim(bonus.bonusMeterBG, bonus.bonusMeterUpClip);
+			bonus.bonusMeterUpClip = Clip("meterUp", 0.5f);
+			bonus.bonusMeterDownClip = Clip("meterDown", 0.5f);
+			meterAnim = Anim(bonus.bonusMeterBG, bonus.bonusMeterUpClip);
 			meterAnim.AddClip(bonus.bonusMeterDownClip, "meterDown");
-			bonus.winMeter = Place("winMeter", bonus.bonusMeterBG.transform, 0, 350).gameObject.AddComponent<Bangup>();
+			bonus.winMeter = Go("winMeter", bonus.bonusMeterBG.transform, 0, 350).AddComponent<Bangup>();
 			bonus.winMeter.font = font;
 			bonus.numbersFont = font;
-			bonus.numberScaleUpAnimClip = Kit.Clip("numberScaleUp", 0.3f);
+			bonus.numberScaleUpAnimClip = Clip("numberScaleUp", 0.3f);
 			bonus.numberDestination = bonus.winMeter.transform;
-			glow = Kit.Anim(new GameObject("creditGlow"), Kit.Clip("glow", 0.5f));
+			glow = Anim(new GameObject("creditGlow"), Clip("glow", 0.5f));
 			bonus.creditGlowAnimation = glow;
-			Kit.Start();
+			Start();
 		}
 
 		private static float Beer(BeerGlassFSM glass)
@@ -186,15 +174,15 @@ namespace ClassesTests
 		[InlineData(5, 4)]
 		public void GlassReachesOneFillLevelPerQuarterUpToFour(int quarters, int levels)
 		{
-			Sounds();
+			Sounds("sound", 1f, sounds);
 			BeerGlassFSM glass = Object.Instantiate(GlassPrefab());
 			glass.gameObject.SetActive(true);
-			Kit.Start();
+			Start();
 			var reached = new List<(int, int)>();
 			int done = -1;
 			glass.levelReachedCB = (i, l) => reached.Add((i, l));
 			glass.doEventCB = i => done = i;
-			Transform from = Place("from", null, -300, 0), to = Place("to", null, 100, 0);
+			Transform from = Go("from", null, -300, 0).transform, to = Go("to", null, 100, 0).transform;
 
 			glass.Perform(from, to, 3, quarters);
 			Assert.True(EngineHost.RunUntil(() => done == 3, 1000));

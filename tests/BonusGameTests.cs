@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static SceneKit;
 using EPR = JunglePickBonusFSM.EPickResult;
 using EWS = JungleWheelSpin.EWheelSlice;
 
@@ -36,31 +37,12 @@ public class BonusGameTests
 
 	// ---- The scene: what the Unity scene file holds ----
 
-	static GameObject Go(string name, Transform parent = null, float x = 0, float y = 0)
-	{
-		GameObject go = new GameObject(name);
-		go.transform.parent = parent;
-		go.transform.localPosition = new Vector3(x, y, 0);
-		return go;
-	}
-
-	static SpriteGameObject Sprite(string name, Transform parent = null, float x = 0, float y = 0)
-	{
-		SpriteImageMgr.AddImage(name, 32, 32);
-		SpriteGameObject sgo = SpriteGameObject.CreateSpriteGameObject(name, false);
-		sgo.transform.parent = parent;
-		sgo.transform.localPosition = new Vector3(x, y, 0);
-		return sgo;
-	}
-
 	// An inactive object serves as a prefab.
 	static T Prefab<T>(T c) where T : Component
 	{
 		c.gameObject.SetActive(false);
 		return c;
 	}
-
-	static AnimationClip Clip(string name, float length) => new AnimationClip { name = name, length = length };
 
 	static AnimationClip[] Clips(string name, int n, float length) => Enumerable.Range(0, n).Select(i => Clip(name + i, length)).ToArray();
 
@@ -73,38 +55,16 @@ public class BonusGameTests
 			c.GetType().GetField(f).SetValue(c, make(f));
 	}
 
-	static Animation Anim(GameObject go, params AnimationClip[] clips)
-	{
-		Animation a = go.AddComponent<Animation>();
-		a.playAutomatically = false;
-		a.clip = clips[0];
-		foreach (AnimationClip c in clips)
-			a.AddClip(c, c.name);
-		return a;
-	}
-
-	static ButtonScript Button(string name, float x = 0, float y = 0) => Sprite(name, null, x, y).gameObject.AddComponent<ButtonScript>();
-
-	Bangup Meter(string name, Transform parent = null)
-	{
-		Bangup b = Go(name, parent).AddComponent<Bangup>();
-		b.font = font;
-		return b;
-	}
+	static ButtonScript Button(string name, float x, float y) => Sprite(name, 32, 32, null, x, y).gameObject.AddComponent<ButtonScript>();
 
 	// RandomMgr (seeded from the device id, as the game seeds it), sounds, a digitless font and ConfigMath.
 	void Common(string deviceId)
 	{
 		EngineHost.DeviceUniqueIdentifier = deviceId;
-		math = Go("configMath").AddComponent<ConfigMath>();
-		Go("randomMgr").AddComponent<RandomMgr>();
-		sounds = Go("sounds").AddComponent<SoundMgr>();
-		sounds.clips = new[] { "Bird_extra", "Jungle_Amb", "base_A", "badguy_end", "win_credits", "mask_split", "win_mask", "WheelSpinMusic_1",
-			"wheel_sfx_beep", "KT_SFX_ONESHOT", "gemGlowvC" }.Select(n => new AudioClip { name = n, length = 1 }).ToArray();
-		font = Go("font").AddComponent<CustomFont>();
-		font.numGlyphs = new SpriteGameObject[0];
-		font.numGlyphGOs = new GameObject[0];
-		font.glyphMap = new string[0];
+		math = GameMath("configMath", "randomMgr");
+		sounds = Sounds("sounds", 1, "Bird_extra", "Jungle_Amb", "base_A", "badguy_end", "win_credits", "mask_split", "win_mask", "WheelSpinMusic_1",
+			"wheel_sfx_beep", "KT_SFX_ONESHOT", "gemGlowvC");
+		font = SpriteFont("font", "");
 	}
 
 	WheelSimpleFSM Wheel(int segments)
@@ -112,7 +72,7 @@ public class BonusGameTests
 		WheelSimpleFSM wheel = Go("wheel").AddComponent<WheelSimpleFSM>();
 		wheel.wheelAwardCenter = Go("awardCenter", wheel.transform).transform;
 		wheel.wheelTopObject = wheel.gameObject;
-		wheel.wheelSpinSigns = new Renderer[] { Sprite("spinSign", wheel.transform).GetComponent<Renderer>() };
+		wheel.wheelSpinSigns = new Renderer[] { Sprite("spinSign", 32, 32, wheel.transform).GetComponent<Renderer>() };
 		wheel.awardFont = font;
 		wheel.soundMgr = sounds;
 		wheel.wheelSyms = Enumerable.Range(0, segments).Select(i => (WheelSimpleFSM.EWheelPosition)i).ToArray();
@@ -129,7 +89,7 @@ public class BonusGameTests
 		wheelBonus.sliceBlinkMaterial = new Material((Shader)null);
 		wheelBonus.backDropGO = Go("backDrop");
 		Anim(wheelBonus.backDropGO, Clip("backDropIn", 0.5f));
-		Link(wheelBonus, f => Prefab(Sprite(f)).gameObject, "creditSlice", "creditSliceA", "creditSliceB", "creditSliceC", "dorothySlice",
+		Link(wheelBonus, f => Prefab(Sprite(f, 32, 32)).gameObject, "creditSlice", "creditSliceA", "creditSliceB", "creditSliceC", "dorothySlice",
 			"tinmanSlice", "scarecrowSlice", "lionSlice", "ozSlice", "witchSlice", "beerGirlSlice");
 		Link(wheelBonus, f => Go(f), "creditsWonGO", "multiplierWonGO", "numCreditsWonGO", "creditsString", "wonString", "creditTallyTxt");
 		wheelBonus.wheelConfiguration_normal = wheelBonus.wheelConfiguration_free_spin = Slices;
@@ -139,20 +99,15 @@ public class BonusGameTests
 	JungleFreeSpinFSM FreeSpins()
 	{
 		JungleFreeSpinFSM fs = Go("freeSpins").AddComponent<JungleFreeSpinFSM>();
-		foreach (string s in new[] { "9", "10", "JACK", "QUEEN", "KING", "ACE", "PRETZEL", "BRAT", "KEG", "GIRL", "WILD", "BONUS" })
-			SpriteImageMgr.AddImage(s, 100, 100);
 		for (int r = 0; r < 5; r++)
-		{
-			ReelGameObjectFSM reel = Go("reel", Go("Reel " + r, fs.transform).transform).AddComponent<ReelGameObjectFSM>();
-			reel.Init(null, 12, 3, Prefab(SpriteGameObject.CreateSpriteGameObject("KING", false)), new Material(Shader.Find("Unlit/Transparent")));
-		}
+			Reel(fs.transform, r);
 		fs.soundMgr = sounds;
 		fs.bank = Go("fsBank").AddComponent<Banking>();
 		fs.freeSpinDisplay = font;
 		fs.touchToContinueText = Go("touchToContinue");
 		fs.baseCam = Go("fsCamera").AddComponent<Camera>();
 		fs.bonus2DGuiCamera = Go("fsGuiCamera").AddComponent<Camera>();
-		fs.retriggerFiveSpinsGO = Sprite("fiveSpins").gameObject;
+		fs.retriggerFiveSpinsGO = Sprite("fiveSpins", 32, 32).gameObject;
 		Anim(fs.retriggerFiveSpinsGO, Clip("five", 1));
 		fs.arrowMagic = Go("arrowMagic").AddComponent<ParticleSystem>();
 		fs.mainAnimClips = new[] { Clip("fsIntro", 1.5f), Clip("fsIdle", 1) };
@@ -176,10 +131,10 @@ public class BonusGameTests
 		pick.pickButtons = Enumerable.Range(0, 3).Select(i => Button("pick" + i, i * 200 - 200, -100)).ToArray();
 		pick.maskPickButtons = Enumerable.Range(0, 3).Select(i => Button("mask" + i, i * 100 - 100, 50)).ToArray();
 		pick.hudBaseGO = Go("hud");
-		pick.hudBGSprites = new[] { Sprite("hudBG", pick.hudBaseGO.transform) };
-		pick.hudPickText = Sprite("pickText", pick.hudBaseGO.transform);
-		pick.hudFSRemainingBG = Sprite("fsRemaining", pick.hudBaseGO.transform);
-		Link(pick, f => Sprite(f), "poopHunter", "goldenMask", "badGuyEndSGO");
+		pick.hudBGSprites = new[] { Sprite("hudBG", 32, 32, pick.hudBaseGO.transform) };
+		pick.hudPickText = Sprite("pickText", 32, 32, pick.hudBaseGO.transform);
+		pick.hudFSRemainingBG = Sprite("fsRemaining", 32, 32, pick.hudBaseGO.transform);
+		Link(pick, f => Sprite(f, 32, 32), "poopHunter", "goldenMask", "badGuyEndSGO");
 		Anim(pick.badGuyEndSGO.gameObject, Clip("badGuyLaugh", 1));
 		pick.summaryScreen = Go("summary").AddComponent<SummaryScreen>();
 		pick.summaryScreen.gameObject.AddComponent<Camera>();
@@ -189,18 +144,18 @@ public class BonusGameTests
 		pick.transitionMgr.transitionObject = Go("wipe");
 		pick.transitionMgr.transitionAnimClip = Clip("wipe", 1);
 		Anim(pick.transitionMgr.transitionObject, pick.transitionMgr.transitionAnimClip);
-		pick.awardParticlePref = Prefab(Sprite("awardFx").gameObject.AddComponent<ParticleSystem>());
+		pick.awardParticlePref = Prefab(Sprite("awardFx", 32, 32).gameObject.AddComponent<ParticleSystem>());
 		pick.animationPopUpAndOffClip = Clip("pop", 0.5f);
 		pick.blackAndWhiteShader = Shader.Find("BlackAndWhite");
 		pick.colorShader = Shader.Find("Color");
 		pick.maskAwardFont = pick.awardFont = font;
-		Link(pick, f => Prefab(Sprite(f)), "maskWheelSGO", "maskFsSGO", "maskSGO", "hunterSGO", "lockedWildSGO", "fourByFiveSGO", "fiveByFiveSGO",
+		Link(pick, f => Prefab(Sprite(f, 32, 32)), "maskWheelSGO", "maskFsSGO", "maskSGO", "hunterSGO", "lockedWildSGO", "fourByFiveSGO", "fiveByFiveSGO",
 			"allJaneSGO", "allProgSGO", "allCreditsSGO");
 		pick.debugText = Go("debugText").AddComponent<TextMesh>();
-		Link(pick, f => Meter(f), "winMeter", "creditsMeter", "totalBetMeter");
+		Link(pick, f => Meter(f, font), "winMeter", "creditsMeter", "totalBetMeter");
 		GameObject multPanel = Go("multPanel");
-		Sprite("multLabel", multPanel.transform);
-		pick.multMeter = Meter("multMeter", multPanel.transform);
+		Sprite("multLabel", 32, 32, multPanel.transform);
+		pick.multMeter = Meter("multMeter", font, multPanel.transform);
 		pick.multMeter.gameObject.AddComponent<MeshRenderer>();
 		pick.tarzanSwingGo = Go("tarzan");
 		pick.tarzanAnims = Clips("swing", 6, 1);
@@ -218,8 +173,7 @@ public class BonusGameTests
 		pick.freeSpinBonusGO = Go("freeSpinSign");
 		pick.jungleFreeSpin = FreeSpins();
 		math.bonusGame = pick.jungleFreeSpin;
-		EngineHost.LoadScene();
-		EngineHost.Step();
+		Start();
 	}
 
 	// ---- Playing the pick bonus as the player does ----
@@ -227,12 +181,6 @@ public class BonusGameTests
 	static readonly Dictionary<string, EPR> Modifiers = new Dictionary<string, EPR> { { "lockedWildSGO", EPR.EPR_WildLocked },
 		{ "fourByFiveSGO", EPR.EPR_4by5 }, { "fiveByFiveSGO", EPR.EPR_5by5 }, { "allJaneSGO", EPR.EPR_AllJane }, { "allProgSGO", EPR.EPR_AllProg },
 		{ "allCreditsSGO", EPR.EPR_AllCredits } };
-
-	static void Click(Component c)
-	{
-		EngineHost.MouseDown(c.gameObject);
-		EngineHost.MouseUp(c.gameObject);
-	}
 
 	bool Done() => ((IBonus)pick).BonusDone(out bool _);
 
@@ -464,8 +412,7 @@ public class BonusGameTests
 		prize.startSpinButton = Button("spinButton", 0, -200);
 		prize.cameraForSpinTouches = Go("camera").AddComponent<Camera>();
 		prize.cameraForSpinTouches.transform.position = new Vector3(0, 0, -10);
-		EngineHost.LoadScene();
-		EngineHost.Step();
+		Start();
 	}
 
 	// A swipe across the screen above the start button (screen (512, 184)), from x0 to x1 in the given frames.

@@ -1,6 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static SceneKit;
 
 namespace ClassesTests
 {
@@ -16,8 +17,8 @@ namespace ClassesTests
 		[Fact]
 		public void SpriteGlyphs()
 		{
-			CustomFont font = Kit.SpriteFont();
-			Kit.Start();
+			CustomFont font = SpriteFont();
+			Start();
 			Assert.Equal(20, font.GetCharWidth('5'));
 			Assert.Equal(30, font.GetCharHeight());
 
@@ -47,13 +48,13 @@ namespace ClassesTests
 		[Fact]
 		public void MeshGlyphs()
 		{
-			CustomFont font = Kit.Add<CustomFont>("meshFont");
+			CustomFont font = Add<CustomFont>("meshFont");
 			font.numGlyphs = new SpriteGameObject[0];
 			font.numGlyphGOs = new[] { MeshGlyph("one"), MeshGlyph("two") };
 			font.glyphMap = new[] { "1", "2" };
 			font.glyphGoHeight = 30;
 			font.spaceWidth = 8;
-			Kit.Start();
+			Start();
 			Assert.False(font.numGlyphGOs[0].GetComponent<Renderer>().enabled);
 			Assert.Equal(14, font.GetCharWidth('2'));
 			Assert.Equal(30, font.GetCharHeight());

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static SceneKit;
 
 // Jobs 11-14: the base-game features, each in a scene built in code as a Unity scene would hold it.
 namespace FeatureTests
@@ -10,47 +11,9 @@ namespace FeatureTests
 	{
 		public const float Dt = 1f / 30f;
 
-		public static SoundMgr Sounds(float length, params string[] names)
-		{
-			SoundMgr mgr = new GameObject("sound mgr").AddComponent<SoundMgr>();
-			mgr.clips = names.Select(n => new AudioClip { name = n, length = length }).ToArray();
-			return mgr;
-		}
-
 		public static int Playing(SoundMgr mgr, string name)
 		{
 			return mgr.GetComponents<AudioSource>().Count(s => s.isPlaying && s.clip.name == name);
-		}
-
-		public static AnimationClip Clip(string name, float length, WrapMode mode = WrapMode.Default)
-		{
-			return new AnimationClip { name = name, length = length, wrapMode = mode };
-		}
-
-		// An Animation holding the clips, the first as its default clip.
-		public static Animation Anim(GameObject go, params AnimationClip[] clips)
-		{
-			Animation a = go.AddComponent<Animation>();
-			a.playAutomatically = false;
-			a.clip = clips[0];
-			foreach (AnimationClip c in clips)
-			{
-				a.AddClip(c, c.name);
-			}
-			return a;
-		}
-
-		public static GameObject Child(string name, Transform parent)
-		{
-			GameObject go = new GameObject(name);
-			go.transform.parent = parent;
-			return go;
-		}
-
-		public static void Load()
-		{
-			EngineHost.LoadScene();
-			EngineHost.Step();
 		}
 	}
 
@@ -69,7 +32,7 @@ namespace FeatureTests
 		public TornadoTests()
 		{
 			EngineHost.Reset();
-			sound = Feature.Sounds(1f, "base_feature_tornado_intro", "base_feature_tornado_loop", "Whip 01");
+			sound = Sounds("sound mgr", 1f, "base_feature_tornado_intro", "base_feature_tornado_loop", "Whip 01");
 			kansas = new Material(Shader.Find("Kansas"));
 			glow = new Material(Shader.Find("Unlit/Transparent"));
 			bgCam = new GameObject("bg cam").AddComponent<Camera>();
@@ -84,12 +47,12 @@ namespace FeatureTests
 				stops[i].position = new Vector3(-200 + 100 * i, 40 * i, 0);
 			}
 			houseBase = new GameObject("house base").transform;
-			houseAnim = Feature.Anim(Feature.Child("house", houseBase), Feature.Clip("carry", 4f), Feature.Clip("drop", 1f));
+			houseAnim = Anim(Go("house", houseBase), Clip("carry", 4f), Clip("drop", 1f));
 
 			tornado = new GameObject("tornado").AddComponent<TornadoController>();
-			GameObject funnelGo = Feature.Child("funnel", tornado.transform);
+			GameObject funnelGo = Go("funnel", tornado.transform);
 			funnel = funnelGo.AddComponent<MeshRenderer>();
-			Feature.Anim(funnelGo, Feature.Clip("swirl", 1f, WrapMode.Loop));
+			Anim(funnelGo, Clip("swirl", 1f, WrapMode.Loop));
 			TornadoShaderUpdate shaders = funnelGo.AddComponent<TornadoShaderUpdate>();
 			shaders.rainbowShader = Shader.Find("Rainbow");
 			shaders.rainbowTransShader = Shader.Find("Rainbow Trans");
@@ -106,7 +69,7 @@ namespace FeatureTests
 			tornado.kansasMaterial = kansas;
 			tornado.baseBGCam = bgCam;
 			tornado.kansasCam = kansasCam;
-			Feature.Load();
+			Start();
 		}
 
 		[Fact]
@@ -206,10 +169,10 @@ namespace FeatureTests
 		public ElephantTests()
 		{
 			EngineHost.Reset();
-			sound = Feature.Sounds(2f, "elephant_base");
-			shake = Feature.Anim(new GameObject("camera rig"), Feature.Clip("BounceScreen", 0.5f), Feature.Clip("ElephantHitCamera", 1.5f));
-			stomp = Feature.Anim(new GameObject("elephant"), Feature.Clip("stomp", 6f));
-			path = Feature.Anim(new GameObject("jungle path"), Feature.Clip("path", 2f, WrapMode.Loop));
+			sound = Sounds("sound mgr", 2f, "elephant_base");
+			shake = Anim(new GameObject("camera rig"), Clip("BounceScreen", 0.5f), Clip("ElephantHitCamera", 1.5f));
+			stomp = Anim(new GameObject("elephant"), Clip("stomp", 6f));
+			path = Anim(new GameObject("jungle path"), Clip("path", 2f, WrapMode.Loop));
 			path.Play();
 			leaves = new GameObject("leaves").AddComponent<ParticleSystem>();
 			elephant = new GameObject("elephant ctl").AddComponent<ElephantController>();
@@ -219,7 +182,7 @@ namespace FeatureTests
 			elephant.junglePathAnimation = path;
 			elephant.leafParticles = leaves;
 			elephant.doEventCB = i => got.Add(i);
-			Feature.Load();
+			Start();
 		}
 
 		[Fact]
@@ -275,15 +238,15 @@ namespace FeatureTests
 		public SwingingWildTests()
 		{
 			EngineHost.Reset();
-			sound = Feature.Sounds(1f, "tarzan_voice_vb", "whip 01");
+			sound = Sounds("sound mgr", 1f, "tarzan_voice_vb", "whip 01");
 			wild = new GameObject("swinging wild").AddComponent<WildPlacementController>();
-			swing = Feature.Anim(wild.gameObject, Feature.Clip("swingA", 0.25f), Feature.Clip("swingB", 0.25f));
+			swing = Anim(wild.gameObject, Clip("swingA", 0.25f), Clip("swingB", 0.25f));
 			tarzan = wild.gameObject.AddComponent<MeshRenderer>();
 			wild.tarzanAnimation = swing;
 			wild.tarzanRenderer = tarzan;
 			wild.reelWaitTimes = new[] { 0.4f, 0.8f, 1.2f, 1.6f, 2.0f };
 			wild.reachedStopCB = i => got.Add(i);
-			Feature.Load();
+			Start();
 		}
 
 		[Fact]
@@ -344,16 +307,16 @@ namespace FeatureTests
 		public BucketTests()
 		{
 			EngineHost.Reset();
-			sound = Feature.Sounds(3f, "splashfx");
+			sound = Sounds("sound mgr", 3f, "splashfx");
 			GameObject bucketGo = new GameObject("bucket");
-			tip = Feature.Anim(bucketGo, Feature.Clip("tip", 3f));
-			pail = Feature.Child("pail", bucketGo.transform).AddComponent<MeshRenderer>();
+			tip = Anim(bucketGo, Clip("tip", 3f));
+			pail = Go("pail", bucketGo.transform).AddComponent<MeshRenderer>();
 			water = new GameObject("water").AddComponent<ParticleSystem>();
 			bucket = bucketGo.AddComponent<BucketController>();
 			bucket.bucketGo = bucketGo;
 			bucket.waterSystem = water;
 			bucket.bucketDoneCB = () => done.Add(Time.time);
-			Feature.Load();
+			Start();
 		}
 
 		[Fact]

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
+using static SceneKit;
 
 namespace ClassesTests
 {
@@ -33,7 +34,7 @@ namespace ClassesTests
 		public FsmTests()
 		{
 			EngineHost.Reset();
-			owner = Kit.Add<FsmOwner>("owner");
+			owner = Add<FsmOwner>("owner");
 			owner.fsm.AddState(a);
 			owner.fsm.AddState(b);
 			owner.fsm.AddState(c);

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
+using static SceneKit;
 
 namespace ClassesTests
 {
@@ -11,24 +12,17 @@ namespace ClassesTests
 			EngineHost.Reset();
 		}
 
-		private static Bangup Meter(string name, CustomFont font)
-		{
-			Bangup meter = Kit.Add<Bangup>(name);
-			meter.font = font;
-			return meter;
-		}
-
 		private static int Digits(Component c) => c.GetComponentsInChildren<SpriteGameObject>().Length;
 
 		[Fact]
 		public void BonusTally()
 		{
-			BonusTally tally = Kit.Add<BonusTally>("tally");
+			BonusTally tally = Add<BonusTally>("tally");
 			tally.gameObject.AddComponent<MeshRenderer>();
-			Animation anim = Kit.Anim(tally.gameObject, Kit.Clip("pop", 1f));
-			tally.bonusTallyFont = Kit.SpriteFont();
+			Animation anim = Anim(tally.gameObject, Clip("pop", 1f));
+			tally.bonusTallyFont = SpriteFont();
 			tally.song = new AudioClip { name = "song", length = 5f };
-			Kit.Start();
+			Start();
 			Assert.False(tally.GetComponent<Renderer>().enabled);
 
 			tally.Show(12);
@@ -49,33 +43,33 @@ namespace ClassesTests
 		[Fact]
 		public void BonusStatusScreen()
 		{
-			BonusStatusScreen screen = Kit.Add<BonusStatusScreen>("status");
+			BonusStatusScreen screen = Add<BonusStatusScreen>("status");
 			Camera cam = screen.gameObject.AddComponent<Camera>();
-			screen.buttonBase = Kit.Sprite("buttonBase");
-			Animation baseAnim = Kit.Anim(screen.buttonBase.gameObject, Kit.Clip("down", 0.5f));
-			screen.button = Kit.Button("go", screen.buttonBase.transform);
-			Probe probe = Kit.Add<Probe>("probe");
+			screen.buttonBase = Sprite("buttonBase");
+			Animation baseAnim = Anim(screen.buttonBase.gameObject, Clip("down", 0.5f));
+			screen.button = Button("go", screen.buttonBase.transform);
+			Probe probe = Add<Probe>("probe");
 			screen.button.AddListener(probe.gameObject);
-			screen.pickText = Kit.Sprite("pickText");
-			screen.skullTransition = Kit.Sprite("skull");
-			Animation skullAnim = Kit.Anim(screen.skullTransition.gameObject, Kit.Clip("grow", 1f));
-			screen.princessTransition = Kit.Sprite("princess");
-			Kit.Anim(screen.princessTransition.gameObject, Kit.Clip("grow", 1f));
-			screen.winMeter = Meter("winMeter", Kit.SpriteFont());
-			Kit.Start();
+			screen.pickText = Sprite("pickText");
+			screen.skullTransition = Sprite("skull");
+			Animation skullAnim = Anim(screen.skullTransition.gameObject, Clip("grow", 1f));
+			screen.princessTransition = Sprite("princess");
+			Anim(screen.princessTransition.gameObject, Clip("grow", 1f));
+			screen.winMeter = Meter("winMeter", SpriteFont());
+			Start();
 			Assert.False(cam.enabled);
 
 			screen.SetForPick();
 			Assert.True(cam.enabled);
 			Assert.True(screen.pickText.Visible);
 			Assert.False(screen.buttonBase.Visible);
-			Kit.Click(screen.button);
+			Click(screen.button);
 			Assert.Empty(probe.got);
 
 			screen.SetForWheel();
 			Assert.False(screen.pickText.Visible);
 			Assert.True(screen.buttonBase.Visible);
-			Kit.Click(screen.button);
+			Click(screen.button);
 			Assert.Equal(new Object[] { screen.button }, probe.got);
 			screen.MoveButtonDown();
 			Assert.True(baseAnim.isPlaying);
@@ -102,17 +96,17 @@ namespace ClassesTests
 		[Fact]
 		public void ScreenTransition()
 		{
-			SoundMgr sound = Kit.Add<SoundMgr>("soundMgr");
+			SoundMgr sound = Add<SoundMgr>("soundMgr");
 			sound.clips = new AudioClip[0];
-			TransitionMgr trans = Kit.Add<TransitionMgr>("transition");
+			TransitionMgr trans = Add<TransitionMgr>("transition");
 			Camera cam = trans.gameObject.AddComponent<Camera>();
 			trans.transitionObject = new GameObject("curtain");
-			trans.transitionAnimClip = Kit.Clip("wipe", 2f);
-			Animation anim = Kit.Anim(trans.transitionObject, trans.transitionAnimClip);
+			trans.transitionAnimClip = Clip("wipe", 2f);
+			Animation anim = Anim(trans.transitionObject, trans.transitionAnimClip);
 			trans.transitionClip = new AudioClip { name = "whoosh", length = 1f };
 			var obscuredAt = new List<float>();
 			trans.screenObscuredCB = () => obscuredAt.Add(Time.time);
-			Kit.Start();
+			Start();
 			Assert.False(cam.enabled);
 			Assert.False(trans.transitionObject.activeSelf);
 
@@ -132,10 +126,10 @@ namespace ClassesTests
 		[Fact]
 		public void MeterCountsUpAndEndsOnAPress()
 		{
-			Bangup meter = Meter("meter", Kit.SpriteFont());
-			Probe probe = Kit.Add<Probe>("probe");
+			Bangup meter = Meter("meter", SpriteFont());
+			Probe probe = Add<Probe>("probe");
 			meter.AddListener(probe.gameObject);
-			Kit.Start();
+			Start();
 			Assert.Equal(1, Digits(meter));
 
 			meter.SetCurrentCredits(100);

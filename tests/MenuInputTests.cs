@@ -1,5 +1,6 @@
 using UnityEngine;
 using Xunit;
+using static SceneKit;
 
 namespace ClassesTests
 {
@@ -10,14 +11,14 @@ namespace ClassesTests
 		public MenuInputTests()
 		{
 			EngineHost.Reset();
-			probe = Kit.Add<Probe>("probe");
+			probe = Add<Probe>("probe");
 		}
 
 		// A camera looking at the origin and the touch manager that raycasts through it.
 		private static void TouchRig()
 		{
-			Kit.Add<Camera>("camera").transform.position = new Vector3(0, 0, -10);
-			Kit.Add<IosTouches>("touches");
+			Add<Camera>("camera").transform.position = new Vector3(0, 0, -10);
+			Add<IosTouches>("touches");
 		}
 
 		// One frame with a finger down on the screen centre, then one with it lifted.
@@ -32,22 +33,22 @@ namespace ClassesTests
 		[Fact]
 		public void HelpPages()
 		{
-			MenuScreen menu = Kit.Add<MenuScreen>("menu");
+			MenuScreen menu = Add<MenuScreen>("menu");
 			Camera menuCam = menu.gameObject.AddComponent<Camera>();
-			menu.returnToGame = Kit.Button("returnToGame");
-			menu.helpPaysButton = Kit.Button("helpPays");
-			HelpPaysMenu help = Kit.Add<HelpPaysMenu>("help");
-			HelpPaysMenu pays = Kit.Add<HelpPaysMenu>("pays");
+			menu.returnToGame = Button("returnToGame");
+			menu.helpPaysButton = Button("helpPays");
+			HelpPaysMenu help = Add<HelpPaysMenu>("help");
+			HelpPaysMenu pays = Add<HelpPaysMenu>("pays");
 			Camera helpCam = help.gameObject.AddComponent<Camera>();
 			Camera paysCam = pays.gameObject.AddComponent<Camera>();
 			help.mainMenu = pays.mainMenu = menu;
-			help.returnToMainMenu = Kit.Button("helpBack");
-			help.nextHelpButton = Kit.Button("helpNext");
+			help.returnToMainMenu = Button("helpBack");
+			help.nextHelpButton = Button("helpNext");
 			help.nextHelpMenu = pays;
-			help.deviceID = Kit.Add<TextMesh>("deviceID");
-			pays.returnToMainMenu = Kit.Button("paysBack");
+			help.deviceID = Add<TextMesh>("deviceID");
+			pays.returnToMainMenu = Button("paysBack");
 			helpCam.enabled = paysCam.enabled = false;
-			Kit.Start();
+			Start();
 
 			help.DoMenu();
 			Assert.True(helpCam.enabled);
@@ -60,10 +61,10 @@ namespace ClassesTests
 			Assert.Equal("0123456789abcdef", help.deviceID.text);
 			EngineHost.SetTouches();
 
-			Kit.Click(help.nextHelpButton);
+			Click(help.nextHelpButton);
 			Assert.False(helpCam.enabled);
 			Assert.True(paysCam.enabled);
-			Kit.Click(pays.returnToMainMenu);
+			Click(pays.returnToMainMenu);
 			Assert.False(paysCam.enabled);
 			Assert.True(menuCam.enabled);
 		}
@@ -71,28 +72,28 @@ namespace ClassesTests
 		[Fact]
 		public void RateMe()
 		{
-			CALRERARateMe rate = Kit.Sprite("ratePanel").gameObject.AddComponent<CALRERARateMe>();
-			rate.gameCenter = Kit.Add<CALRERAGameCenter>("gameCenter");
+			CALRERARateMe rate = Sprite("ratePanel").gameObject.AddComponent<CALRERARateMe>();
+			rate.gameCenter = Add<CALRERAGameCenter>("gameCenter");
 			rate.gameCenter.nagInterval = 2;
-			rate.yesButton = Kit.Button("yes", rate.transform);
-			rate.noThanksButton = Kit.Button("noThanks", rate.transform);
+			rate.yesButton = Button("yes", rate.transform);
+			rate.noThanksButton = Button("noThanks", rate.transform);
 			Renderer[] renderers = rate.GetComponentsInChildren<Renderer>();
-			Kit.Start();
+			Start();
 
 			rate.Show();
 			Assert.All(renderers, r => Assert.False(r.enabled));
-			Kit.Click(rate.yesButton);
+			Click(rate.yesButton);
 			Assert.Empty(EngineHost.OpenedUrls);
 
 			// The second Show nags; no thanks takes the prompt down and starts the count again.
 			rate.Show();
 			Assert.All(renderers, r => Assert.True(r.enabled));
-			Kit.Click(rate.noThanksButton);
+			Click(rate.noThanksButton);
 			Assert.All(renderers, r => Assert.False(r.enabled));
 			rate.Show();
 			Assert.All(renderers, r => Assert.True(r.enabled));
 
-			Kit.Click(rate.yesButton);
+			Click(rate.yesButton);
 			Assert.Single(EngineHost.OpenedUrls);
 			rate.Show();
 			rate.Show();
@@ -101,8 +102,8 @@ namespace ClassesTests
 
 		private DenomButton Denom(string name)
 		{
-			DenomButton denom = Kit.Add<DenomButton>(name);
-			denom.denomSprites = new[] { Kit.Sprite("d1"), Kit.Sprite("d5"), Kit.Sprite("d25") };
+			DenomButton denom = Add<DenomButton>(name);
+			denom.denomSprites = new[] { Sprite("d1"), Sprite("d5"), Sprite("d25") };
 			denom.denomInPennies = new[] { 1, 5, 25 };
 			denom.AddListener(probe.gameObject);
 			return denom;
@@ -116,7 +117,7 @@ namespace ClassesTests
 			onRelease.triggerOnButtonUp = true;
 			onRelease.transform.position = new Vector3(100, 0, 0);
 			TouchRig();
-			Kit.Start();
+			Start();
 			Assert.Equal(1, denom.GetDenom());
 
 			EngineHost.MouseDown(denom.gameObject);
@@ -134,7 +135,7 @@ namespace ClassesTests
 			denom.Init(3);
 			Assert.Equal(5, denom.GetDenom());
 			denom.Enable(false);
-			Kit.Click(denom);
+			Click(denom);
 			Assert.Equal(5, denom.GetDenom());
 
 			EngineHost.MouseDown(onRelease.gameObject);
@@ -147,11 +148,11 @@ namespace ClassesTests
 		[Fact]
 		public void ButtonTellsListenersAndToggles()
 		{
-			ButtonScript button = Kit.Button("toggle");
+			ButtonScript button = Button("toggle");
 			button.pressAudioClip = new AudioClip { name = "click", length = 0.2f };
 			button.AddListener(probe.gameObject);
 			TouchRig();
-			Kit.Start();
+			Start();
 
 			EngineHost.MouseDown(button.gameObject);
 			Assert.True(button.GetComponent<AudioSource>().isPlaying);
@@ -169,7 +170,7 @@ namespace ClassesTests
 			button.Enable(true, false);
 			EngineHost.MouseUp(button.gameObject);
 			button.Enable(false, true);
-			Kit.Click(button);
+			Click(button);
 			Assert.Equal(2, probe.got.Count);
 			Assert.False(button.ButtonState);
 		}

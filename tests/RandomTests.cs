@@ -1,6 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static SceneKit;
 
 namespace ClassesTests
 {
@@ -11,8 +12,8 @@ namespace ClassesTests
 		public RandomTests()
 		{
 			EngineHost.Reset();
-			Kit.Add<RandomMgr>("randomMgr");
-			Kit.Start();
+			Add<RandomMgr>("randomMgr");
+			Start();
 			rng = RandomMgr.FindMgr();
 		}
 

@@ -1,26 +1,14 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
+using static SceneKit;
 
 namespace ReelGameTests
 {
 	// The host's part of the reel scenes: what a Unity scene file would hold.
 	static class ReelScene
 	{
-		public static readonly string[] SymbolNames = { "9", "10", "JACK", "QUEEN", "KING", "ACE", "PRETZEL", "BRAT", "KEG", "GIRL", "WILD", "BONUS" };
-
-		public static T Add<T>(string name, Transform parent = null) where T : Component
-		{
-			T c = new GameObject(name).AddComponent<T>();
-			c.transform.parent = parent;
-			return c;
-		}
-
-		public static AnimationClip Clip(string name, float length = 0.5f)
-		{
-			return new AnimationClip { name = name, length = length };
-		}
-
+		// Unlike SceneKit.Anim: no default clip, as these Animations are laid out.
 		public static Animation Anim(GameObject go, params AnimationClip[] clips)
 		{
 			Animation a = go.AddComponent<Animation>();
@@ -29,39 +17,6 @@ namespace ReelGameTests
 				a.AddClip(c, c.name);
 			}
 			return a;
-		}
-
-		// A reel under its holder, built with Init around a 100x100 reference symbol.
-		public static ReelGameObjectFSM Reel(Transform parent, int n)
-		{
-			foreach (string s in SymbolNames)
-			{
-				SpriteImageMgr.AddImage(s, 100, 100);
-			}
-			Transform holder = new GameObject("Reel " + n).transform;
-			holder.parent = parent;
-			ReelGameObjectFSM reel = Add<ReelGameObjectFSM>("reel", holder);
-			SpriteGameObject reference = SpriteGameObject.CreateSpriteGameObject("KING", false);
-			reel.Init(null, 12, 3, reference, new Material(Shader.Find("Unlit/Transparent")));
-			reference.gameObject.SetActive(false);
-			return reel;
-		}
-
-		// Digits and X as 20x30 sprite glyphs.
-		public static CustomFont Font(string name)
-		{
-			CustomFont font = Add<CustomFont>(name);
-			string glyphs = "0123456789X";
-			font.numGlyphs = new SpriteGameObject[glyphs.Length];
-			font.glyphMap = new string[glyphs.Length];
-			font.numGlyphGOs = new GameObject[0];
-			for (int i = 0; i < glyphs.Length; i++)
-			{
-				SpriteImageMgr.AddImage("glyph" + glyphs[i], 20, 30);
-				font.numGlyphs[i] = SpriteGameObject.CreateSpriteGameObject("glyph" + glyphs[i], false);
-				font.glyphMap[i] = glyphs[i].ToString();
-			}
-			return font;
 		}
 
 		// What a CustomFont number under t shows, read back from its glyph sprites.
@@ -79,7 +34,7 @@ namespace ReelGameTests
 		{
 			Banking bank = Add<Banking>(name);
 			bank.creditMeter = Add<Bangup>(name + " meter");
-			bank.creditMeter.font = Font(name + " font");
+			bank.creditMeter.font = SpriteFont(name + " font", "0123456789X", "glyph");
 			return bank;
 		}
 
@@ -94,29 +49,20 @@ namespace ReelGameTests
 			game.spinSounds = new AudioClip[] { new AudioClip { name = "spin", length = 20 } };
 			game.baseCam = game.gameObject.AddComponent<Camera>();
 			game.bank = Bank(game.name + " bank");
-			game.freeSpinDisplay = Font(game.name + " spins");
+			game.freeSpinDisplay = SpriteFont(game.name + " spins", "0123456789X", "glyph");
 			game.touchToContinueText = new GameObject("touch to continue");
-		}
-
-		public static ConfigMath Math()
-		{
-			ConfigMath math = Add<ConfigMath>("math");
-			Add<RandomMgr>("rng");
-			return math;
 		}
 
 		public static ReelControlFSM BaseGame()
 		{
 			ReelControlFSM game = Add<ReelControlFSM>("base game");
-			Link(game, Add<SoundMgr>("sound"));
-			game.soundMgr.clips = new AudioClip[0];
+			Link(game, Sounds("sound", 1));
 			return game;
 		}
 
 		public static JungleFreeSpinFSM FreeSpins()
 		{
-			SoundMgr sound = Add<SoundMgr>("fs sound");
-			sound.clips = new AudioClip[] { new AudioClip { name = "gemGlowvC", length = 1 }, new AudioClip { name = "win_mask", length = 1 } };
+			SoundMgr sound = Sounds("fs sound", 1, "gemGlowvC", "win_mask");
 			JungleFreeSpinFSM fs = Add<JungleFreeSpinFSM>("free spins");
 			Link(fs, sound);
 			fs.bonus2DGuiCamera = Add<Camera>("fs gui");
@@ -199,7 +145,7 @@ namespace ReelGameTests
 		[Fact]
 		public void ConfigMathHandsStripsAndListsToTheGames()
 		{
-			ConfigMath math = ReelScene.Math();
+			ConfigMath math = GameMath();
 			ReelControlFSM baseGame = ReelScene.BaseGame();
 			JungleFreeSpinFSM fs = ReelScene.FreeSpins();
 			math.baseGame = baseGame;
@@ -225,11 +171,11 @@ namespace ReelGameTests
 		[Fact]
 		public void ReelSpinsToStopTwice()
 		{
-			ReelGameObjectFSM reel = ReelScene.Reel(null, 0);
+			ReelGameObjectFSM reel = Reel(null, 0);
 			string[] strip = new string[20];
 			for (int i = 0; i < strip.Length; i++)
 			{
-				strip[i] = ReelScene.SymbolNames[i % ReelScene.SymbolNames.Length];
+				strip[i] = SymbolNames[i % SymbolNames.Length];
 			}
 			reel.SpriteArray = strip;
 			EngineHost.LoadScene();
@@ -255,7 +201,7 @@ namespace ReelGameTests
 		[Fact]
 		public void FreeSpinsPayTheirWindowsIntoTheBank()
 		{
-			ReelScene.Math();
+			GameMath();
 			JungleFreeSpinFSM fs = ReelScene.FreeSpins();
 			fs.reelDefsArr = ReelScene.KingStrips();
 			EngineHost.LoadScene();
@@ -302,7 +248,7 @@ namespace ReelGameTests
 		[Fact]
 		public void RetriggerAddsFiveSpins()
 		{
-			ReelScene.Math();
+			GameMath();
 			JungleFreeSpinFSM fs = ReelScene.FreeSpins();
 			// BONUS at reel index -1 on the first reel, 0 on the third, 1 on the last.
 			string[] strip = { "KING", "BONUS", "QUEEN", "JACK", "ACE", "10" };
@@ -330,16 +276,16 @@ namespace ReelGameTests
 		[Fact]
 		public void MenuSwitchesCamerasAndRefreshesTheCreditMeter()
 		{
-			ConfigMath math = ReelScene.Math();
+			ConfigMath math = GameMath();
 			ReelControlFSM game = ReelScene.BaseGame();
 			math.baseGame = game;
-			MenuScreen menu = ReelScene.Add<MenuScreen>("menu");
+			MenuScreen menu = Add<MenuScreen>("menu");
 			Camera menuCam = menu.gameObject.AddComponent<Camera>();
 			menu.baseGameControlFSM = game;
-			menu.returnToGame = ReelScene.Add<ButtonScript>("back");
-			menu.helpPaysButton = ReelScene.Add<ButtonScript>("help");
-			menu.fantasyModeButton = ReelScene.Add<ButtonScript>("fantasy");
-			menu.calreraWebsiteButton = ReelScene.Add<ButtonScript>("website");
+			menu.returnToGame = Add<ButtonScript>("back");
+			menu.helpPaysButton = Add<ButtonScript>("help");
+			menu.fantasyModeButton = Add<ButtonScript>("fantasy");
+			menu.calreraWebsiteButton = Add<ButtonScript>("website");
 			EngineHost.LoadScene();
 			EngineHost.Step();
 
@@ -429,7 +375,7 @@ namespace ReelGameTests
 		[Fact]
 		public void EachReelDrawsItsStopByItsOwnColumn()
 		{
-			ReelScene.Math();
+			GameMath();
 			ReelControlFSM game = ReelScene.BaseGame();
 			string[] strip = { "9", "10", "JACK", "QUEEN", "KING", "ACE", "PRETZEL", "BRAT" };
 			int[] stops = { 4, 0, 7, 2, 5 };

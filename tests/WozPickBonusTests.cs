@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static SceneKit;
 
 namespace WozPickBonusTests
 {
@@ -11,7 +12,6 @@ namespace WozPickBonusTests
 	// with ConfigMath. Picks are pressed through their buttons; what the player sees is read back.
 	public class WozPickBonusTests
 	{
-		static readonly string[] Symbols = { "9", "10", "JACK", "QUEEN", "KING", "ACE", "PRETZEL", "BRAT", "KEG", "GIRL", "WILD", "BONUS" };
 		// The camera move of each stage, long enough for its gem path (frames 0-417, 417-776, 776-1124+ at 30 fps).
 		static readonly float[] CamSeconds = { 13.9f, 12f, 12f };
 
@@ -30,24 +30,12 @@ namespace WozPickBonusTests
 			EngineHost.Reset();
 		}
 
-		static T Add<T>(string name, Transform parent = null) where T : Component
-		{
-			T c = new GameObject(name).AddComponent<T>();
-			c.transform.parent = parent;
-			return c;
-		}
-
-		static AnimationClip Clip(string name, float length, WrapMode mode = WrapMode.Default)
-		{
-			return new AnimationClip { name = name, length = length, wrapMode = mode };
-		}
-
 		static AudioClip Sound(string name)
 		{
 			return new AudioClip { name = name, length = 0.5f };
 		}
 
-		// An Animation holding its clips, as the inspector lists them.
+		// An Animation holding its clips, as the inspector lists them (unlike SceneKit.Anim, no default clip).
 		static Animation Anim(string name, params AnimationClip[] clips)
 		{
 			Animation a = Add<Animation>(name);
@@ -57,28 +45,6 @@ namespace WozPickBonusTests
 				a.AddClip(c, c.name);
 			}
 			return a;
-		}
-
-		static SpriteGameObject Sprite(string image, int size = 100)
-		{
-			SpriteImageMgr.AddImage(image, size, size);
-			return SpriteGameObject.CreateSpriteGameObject(image, false);
-		}
-
-		// Digits and X as sprite glyphs named "g0".."g9", "gX".
-		static CustomFont Font(string name)
-		{
-			CustomFont font = Add<CustomFont>(name);
-			string glyphs = "0123456789X";
-			font.numGlyphs = new SpriteGameObject[glyphs.Length];
-			font.glyphMap = new string[glyphs.Length];
-			font.numGlyphGOs = new GameObject[0];
-			for (int i = 0; i < glyphs.Length; i++)
-			{
-				font.numGlyphs[i] = Sprite("g" + glyphs[i], 20);
-				font.glyphMap[i] = glyphs[i].ToString();
-			}
-			return font;
 		}
 
 		static string Shown(GameObject num)
@@ -96,26 +62,12 @@ namespace WozPickBonusTests
 			return Enumerable.Range(0, n).Select(i => new GameObject(name + i).transform).ToArray();
 		}
 
-		static ParticleSystem Particles(string name)
-		{
-			return new GameObject(name).AddComponent<ParticleSystem>();
-		}
-
 		static JungleFreeSpinFSM FreeSpinGame(SoundMgr sound)
 		{
 			JungleFreeSpinFSM f = Add<JungleFreeSpinFSM>("free spins");
-			foreach (string s in Symbols)
-			{
-				SpriteImageMgr.AddImage(s, 100, 100);
-			}
 			for (int r = 0; r < 5; r++)
 			{
-				Transform holder = new GameObject("Reel " + r).transform;
-				holder.parent = f.transform;
-				ReelGameObjectFSM reel = Add<ReelGameObjectFSM>("reel", holder);
-				SpriteGameObject reference = SpriteGameObject.CreateSpriteGameObject("KING", false);
-				reel.Init(null, 12, 3, reference, new Material(Shader.Find("Unlit/Transparent")));
-				reference.gameObject.SetActive(false);
+				Reel(f.transform, r);
 			}
 			f.retriggerFiveSpinsGO = Anim("five spins", Clip("five", 1f)).gameObject;
 			f.retriggerFiveSpinsGO.AddComponent<MeshRenderer>();
@@ -129,8 +81,8 @@ namespace WozPickBonusTests
 			f.specialMultiplierFontTransform = new GameObject("multiplier").transform;
 			f.bonus2DGuiCamera = Add<Camera>("fs gui cam");
 			f.baseCam = Add<Camera>("fs cam");
-			f.arrowMagic = Particles("arrow magic");
-			f.freeSpinDisplay = Font("fs font");
+			f.arrowMagic = Add<ParticleSystem>("arrow magic");
+			f.freeSpinDisplay = SpriteFont("fs font", "0123456789X", "g", 20, 20);
 			f.touchToContinueText = new GameObject("touch to continue");
 			f.bank = Add<Banking>("fs bank");
 			f.soundMgr = sound;
@@ -146,11 +98,8 @@ namespace WozPickBonusTests
 			gems.Clear();
 			picked.Clear();
 			mults.Clear();
-			ConfigMath math = Add<ConfigMath>("math");
-			Add<RandomMgr>("rng");
-			SoundMgr sound = Add<SoundMgr>("sound");
-			sound.clips = new AudioClip[0];
-			fs = FreeSpinGame(sound);
+			ConfigMath math = GameMath();
+			fs = FreeSpinGame(Sounds("sound", 1));
 			math.bonusGame = fs;
 
 			proto = Add<PickPrototype>("pick prototype");
@@ -164,14 +113,14 @@ namespace WozPickBonusTests
 			for (int s = 0; s < 3; s++)
 			{
 				proto.positions[s] = new PickPrototype.TransformArray { transforms = Nodes("stage" + s + " pick", 15) };
-				proto.pick[s] = Sprite("pick" + s);
-				proto.revealGood[s] = Sprite("good" + s);
-				proto.revealBad[s] = Sprite("bad" + s);
-				proto.particle[s] = Particles("sparkle" + s).gameObject;
+				proto.pick[s] = Sprite("pick" + s, 100, 100);
+				proto.revealGood[s] = Sprite("good" + s, 100, 100);
+				proto.revealBad[s] = Sprite("bad" + s, 100, 100);
+				proto.particle[s] = Add<ParticleSystem>("sparkle" + s).gameObject;
 				proto.particle[s].SetActive(false);
 				proto.pickAnimClips[s] = Clip("cam" + s, CamSeconds[s]);
 			}
-			CustomFont font = Font("font");
+			CustomFont font = SpriteFont("font", "0123456789X", "g", 20, 20);
 			proto.fontEngine = new CustomFont[] { font, font, font };
 			proto.goodGuysPos = Nodes("good guy", 3);
 			proto.badGuysPos = Nodes("bad guy", 3);
@@ -206,8 +155,8 @@ namespace WozPickBonusTests
 			woz.blackAndWhiteShader = Shader.Find("Custom/BlackAndWhite");
 			woz.witchAnimClips = new[] { Clip("witch0", 2f, WrapMode.Loop), Clip("witch1", 2f) };
 			woz.witchAnimBase = Anim("witch", woz.witchAnimClips);
-			woz.witchFirePS = Particles("fire");
-			woz.witchSteamPS = Particles("steam");
+			woz.witchFirePS = Add<ParticleSystem>("fire");
+			woz.witchSteamPS = Add<ParticleSystem>("steam");
 			woz.emerald_pf = new GameObject("emerald");
 			woz.emerald_pf.SetActive(false);
 			woz.emerald_nodes_path_1 = Nodes("gem1 ", 18);
@@ -215,10 +164,8 @@ namespace WozPickBonusTests
 			woz.emerald_nodes_path_3 = Nodes("gem3 ", 11);
 			woz.pathFontEngine = font;
 			woz.pathCreditBase = pathBase = new GameObject("path credit").transform;
-			woz.winMeter = Add<Bangup>("win meter");
-			woz.winMeter.font = font;
-			woz.creditsMeter = Add<Bangup>("credits meter");
-			woz.creditsMeter.font = font;
+			woz.winMeter = Meter("win meter", font);
+			woz.creditsMeter = Meter("credits meter", font);
 
 			EngineHost.LoadScene();
 			Step();
@@ -281,8 +228,7 @@ namespace WozPickBonusTests
 				SpriteGameObject b = At(stage, p, "pick");
 				if (b != null)
 				{
-					EngineHost.MouseDown(b.gameObject);
-					EngineHost.MouseUp(b.gameObject);
+					Click(b);
 				}
 				Step();
 				if (b != null && !b.Visible)
