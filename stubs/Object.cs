@@ -92,7 +92,7 @@ namespace UnityEngine
                 return Clone(go, out _);
             if (original is Component c)
             {
-                GameObject cloneGo = Clone(c.gameObject, out Dictionary<Object, Object> map);
+                Clone(c.gameObject, out Dictionary<Object, Object> map);
                 return map[c];
             }
             Object copy = (Object)CloneFields(original, null);
