@@ -412,6 +412,11 @@ public class JungleFreeSpinFSM : ReelControlFSM, IBonus, IMathClient
 
     #region IBonus
 
+    public override void StartBonus(long numSpins)
+    {
+        StartBonus(numSpins, false);
+    }
+
     public void StartBonus(long numSpins, bool multFeature)
     {
         // Must be set before the spins start, since each spin reads it.

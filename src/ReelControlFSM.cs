@@ -368,7 +368,7 @@ public class ReelControlFSM : MonoBehaviour
 		this.betPerLine = betPerLine;
 	}
 
-	public void StartBonus(long numHands)
+	public virtual void StartBonus(long numHands)
 	{
 		StartFreeSpins((int)numHands);
 	}

@@ -51,7 +51,7 @@ namespace UnityEngine
         private List<AnimationState> states = new List<AnimationState>();
 
         public AnimationClip clip { get; set; }
-        // Kept for the scripts that set it; the stand-in starts nothing by itself (the host or a script calls Play).
+        // When set, the clip plays as the object wakes (EngineAwake).
         public bool playAutomatically { get; set; } = true;
         public WrapMode wrapMode { get; set; }
 

@@ -15,7 +15,7 @@ namespace UnityEngine
         public float volume { get; set; } = 1;
         public float pitch { get; set; } = 1;
         public bool loop { get; set; }
-        // Kept for the scripts that set it; the stand-in starts nothing by itself (the host or a script calls Play).
+        // When set, the clip plays as the object wakes (EngineAwake).
         public bool playOnAwake { get; set; } = true;
         public float time { get; set; }
 

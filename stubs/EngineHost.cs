@@ -42,7 +42,6 @@ namespace UnityEngine
             ClearFrameInput();
             GUILayout.labels.Clear();
             GUILayout.buttons.Clear();
-            GUILayout.pressed.Clear();
             Application.openedUrls.Clear();
             Application.quitCalled = false;
             Screen.width = 1024;
@@ -169,6 +168,7 @@ namespace UnityEngine
             Input.buttonsDown.Clear();
             Input.buttonsUp.Clear();
             Input.keysDown.Clear();
+            GUILayout.pressed.Clear();
         }
 
         private static void Send(GameObject go, string message)

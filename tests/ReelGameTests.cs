@@ -243,6 +243,10 @@ namespace ReelGameTests
 			}
 			Assert.True(mults.Exists(m => m != mults[0]));
 			Assert.Equal(total, bonus.GetCreditsWon());
+
+			// A plain start after the multiplier run pays the windows unmultiplied.
+			bonus.StartBonus(2);
+			Assert.Equal(new long[] { 800, 1600 }, RunBonus(fs, g => { }));
 		}
 
 		[Fact]
