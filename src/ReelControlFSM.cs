@@ -97,7 +97,6 @@ public class ReelControlFSM : MonoBehaviour
 	protected RandomMgr rng;
 	protected bool soundFadeAtEnd = true;
 	protected int SpecialMultiplier { get; set; }
-	protected LinePayWin[] linePayWins;
 	protected ScatterPayWin[] scatterPayWins;
 
 	protected Dictionary<string, ESymbols> nameToSymbol;
@@ -276,7 +275,7 @@ public class ReelControlFSM : MonoBehaviour
 
 	/// <summary>
 	/// Evaluates the window that the strips show at these stops (reel index i shows strip position
-	/// stop + i) into evr, linePayWins and scatterPayWins, and returns the win times SpecialMultiplier.
+	/// stop + i) into evr and scatterPayWins, and returns the win times SpecialMultiplier.
 	/// </summary>
 	private long Evaluate(int[] stopsAt, int lines, long lineBet)
 	{
@@ -291,7 +290,7 @@ public class ReelControlFSM : MonoBehaviour
 			}
 		}
 		evr = new ReelEvaluator(window);
-		linePayWins = evr.EvaluateLines(payLines, lines, payDefs, lineBet);
+		LinePayWin[] linePayWins = evr.EvaluateLines(payLines, lines, payDefs, lineBet);
 		scatterPayWins = evr.EvaluateScatters(scatterPays, lineBet * lines);
 
 		long win = 0;
