@@ -9,12 +9,14 @@ public class CStreamHelper
 
     public static byte[] ReadStream(Stream stream, uint count)
     {
-        // The buffer has exactly count bytes, and any bytes the single Read call does not fill
-        // stay zero.
+        // The buffer has exactly count bytes. Read is called until they are all filled or the
+        // stream ends, and any bytes past the end stay zero.
         byte[] buffer = new byte[count];
         try
         {
-            stream.Read(buffer, 0, (int)count);
+            int read = 0, got;
+            while (read < (int)count && (got = stream.Read(buffer, read, (int)count - read)) > 0)
+                read += got;
         }
         catch (IOException)
         {

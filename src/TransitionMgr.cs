@@ -58,7 +58,6 @@ public class TransitionMgr : MonoBehaviour {
 			if (!transitionObject.GetComponent<Animation>().isPlaying)
 			{
 				playing = false;
-				// Show(false) does nothing, because Show only acts when vis is true.
 				Show(false);
 			}
 		}
@@ -88,10 +87,7 @@ public class TransitionMgr : MonoBehaviour {
 
 	private void Show(bool vis)
 	{
-		if (vis)
-		{
-			transitionObject.SetActive(vis);
-			transCam.enabled = vis;
-		}
+		transitionObject.SetActive(vis);
+		transCam.enabled = vis;
 	}
 }

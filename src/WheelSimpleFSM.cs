@@ -146,13 +146,15 @@ public class WheelSimpleFSM : MonoBehaviour, IWheel {
 		}
 		public override void DoBeforeLeaving( WheelSimpleFSM t ) {
 			// Index of the first wheelSyms entry equal to targetSymbol; awardAngles shares this
-			// indexing.
+			// indexing. With no such entry (StartBonus sets no target) the wheel lands on any slice.
 			int stop = 0;
 			foreach( EWheelPosition pos in t.wheelSyms ) {
 				if( pos == t.targetSymbol )
 					break;
 				stop++;
 			}
+			if( stop == t.wheelSyms.Length )
+				stop = Random.Range( 0, stop );
 
 			// A swipe to the right builds a negative velocity (see Update), so its magnitude
 			// becomes the start speed; zero selects the accelerate-from-rest path in SpinWheel.

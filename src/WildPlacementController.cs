@@ -105,9 +105,6 @@ public class WildPlacementController : MonoBehaviour {
 			t.tarzanRenderer.enabled = true;
 			t.tarzanAnimation.clip = t.animClipList[ t.animClipIndex ];
 			t.tarzanAnimation.Play();
-			// Advances the clip index before it is checked below, so the test looks at the next
-			// clip, not the one now playing.
-			t.animClipIndex = ( t.animClipIndex + 1 ) % t.animClipList.Count;
 			
 			t.waitTime = 1f;
 			if( t.positionIndex < t.positionList.Count ) {
@@ -133,8 +130,14 @@ public class WildPlacementController : MonoBehaviour {
 				}
 				t.waitTime = t.reelWaitTimes[ reelIndex ];
 				
+				// The character slides to the stop's reel, spread evenly from leftSide (reel 0)
+				// to rightSide (reel 4).
+				t.targetVec = Vector3.Lerp( t.leftSide.position, t.rightSide.position, t.positionList[ t.positionIndex ].reelIndex / 4f );
 				t.moving = true;
 			}
+			// Advances the clip index only after the check above, so it looks at the clip now
+			// playing.
+			t.animClipIndex = ( t.animClipIndex + 1 ) % t.animClipList.Count;
 		}
 		public override void DoBeforeLeaving( WildPlacementController t ) {
 			Debug.LogWarning( "SWING START END" );

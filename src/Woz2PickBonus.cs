@@ -394,6 +394,7 @@ public class Woz2PickBonus : MonoBehaviour, IBonus, ICamera, IPick
 			Shader shader = (!bw ? colorShader : blackAndWhiteShader);
                 
 			float scale = (!bw ? 0.55f : 0.40f);
+			cpo.fontEngine.DeleteNum( cpo.fontString );
 			GameObject go = cpo.fontEngine.CreateNum(cpo.credits, true, scale, CustomFont.EFontAlign.efa_center, shader);
 			ParentAndReset(go.transform, cpo.baseSGO.transform);
 			cpo.fontString = go;
@@ -778,8 +779,8 @@ public class Woz2PickBonus : MonoBehaviour, IBonus, ICamera, IPick
 				if ( !sim )
 				{
 					// The credit number is created and parked hidden at placement time.
-					// RevealPickObject later makes its own scaled copy on the base sprite and
-					// overwrites fontString.
+					// RevealPickObject later deletes it and makes its own scaled copy on the base
+					// sprite.
 					cpo.fontString = cpo.fontEngine.CreateNum (cpo.credits, false, 1.0f, CustomFont.EFontAlign.efa_center, null);
 
 					ParentAndReset (cpo.fontString.transform, curStagePickPositions[i]);
@@ -1562,6 +1563,10 @@ public class Woz2PickBonus : MonoBehaviour, IBonus, ICamera, IPick
 		{
 			t.pickMetersGO.SetActive (false);
 			t.bonusCompleted = true;
+
+			t.PlayMusic( false );
+			t.witchFirePS.Stop();
+			t.witchFirePS.gameObject.SetActive( false );
 
 			t.ResetPicks();
 		}

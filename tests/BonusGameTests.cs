@@ -436,6 +436,14 @@ public class BonusGameTests
 	public void PrizeWheelSpinsToItsTarget()
 	{
 		PrizeWheelScene();
+		// Started as a bonus, with no target: the wheel still spins and rests on a slice.
+		prize.InitBonus(20, Bet, 3);
+		prize.StartBonus(100);
+		EngineHost.RunFrames(3);
+		Click(prize.startSpinButton);
+		Assert.True(EngineHost.RunUntil(prize.BonusDone));
+		Assert.InRange(RestIndex(prize), 0, WheelSegments.Length - 1);
+
 		var stops = new List<bool>();
 		prize.SetWheelStopCB(final => stops.Add(final));
 		prize.SpinWheel(WheelSimpleFSM.EWheelPosition.EWP_3, true, true);

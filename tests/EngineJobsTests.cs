@@ -167,6 +167,13 @@ public class EngineJobsTests
 		Assert.Equal(new[] { url }, EngineHost.OpenedUrls);
 	}
 
+	// A stream that hands out at most two bytes a Read, as a network stream may.
+	class TrickleStream : MemoryStream
+	{
+		public TrickleStream(byte[] bytes) : base(bytes) { }
+		public override int Read(byte[] buffer, int offset, int count) { return base.Read(buffer, offset, Math.Min(count, 2)); }
+	}
+
 	[Fact]
 	public void StreamBytesParseBigEndianAndTheOffsetAdvances()
 	{
@@ -176,6 +183,7 @@ public class EngineJobsTests
 		Assert.Equal(256u, CStreamHelper.ParseUint(buffer, 4, ref offset));
 		Assert.Equal(6, offset);
 		Assert.Equal(new byte[] { 7, 0 }, CStreamHelper.ReadStream(new MemoryStream(new byte[] { 7 }), 2));
+		Assert.Equal(new byte[] { 1, 2, 3, 4, 5 }, CStreamHelper.ReadStream(new TrickleStream(new byte[] { 1, 2, 3, 4, 5 }), 5));
 	}
 
 	[Fact]

@@ -245,6 +245,10 @@ namespace FeatureTests
 			wild.tarzanAnimation = swing;
 			wild.tarzanRenderer = tarzan;
 			wild.reelWaitTimes = new[] { 0.4f, 0.8f, 1.2f, 1.6f, 2.0f };
+			wild.leftSide = new GameObject("left side").transform;
+			wild.leftSide.position = new Vector3(-100, 0, 0);
+			wild.rightSide = new GameObject("right side").transform;
+			wild.rightSide.position = new Vector3(100, 0, 0);
 			wild.reachedStopCB = i => got.Add(i);
 			Start();
 		}
@@ -261,6 +265,8 @@ namespace FeatureTests
 			Assert.True(EngineHost.RunUntil(() => got.Contains(-1)));
 			Assert.Equal(new[] { 0, 1, 2, -1 }, got);
 			Assert.False(tarzan.enabled);
+			// It has slid to the last stop's reel, three quarters of the way from left to right.
+			Assert.Equal(50, wild.transform.position.x);
 		}
 
 		[Fact]
@@ -277,9 +283,9 @@ namespace FeatureTests
 			for (int k = 0; k < 4; k++)
 			{
 				Assert.NotEqual(clips[k], clips[k + 1]);
-				// The wait is looked up after the clip index moves on; when it wraps to the first
-				// clip the reel order is mirrored.
-				int reel = clips[k] == "swingB" ? 4 - stopsList[k] : stopsList[k];
+				// The wait is looked up for the clip now playing; with the first clip the reel
+				// order is mirrored.
+				int reel = clips[k] == "swingA" ? 4 - stopsList[k] : stopsList[k];
 				Assert.InRange(times[k] - last, wild.reelWaitTimes[reel] - 0.001f, wild.reelWaitTimes[reel] + 2 * Feature.Dt);
 				last = times[k] + Feature.Dt;
 			}

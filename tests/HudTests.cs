@@ -121,6 +121,8 @@ namespace ClassesTests
 			Assert.Single(obscuredAt);
 			Assert.InRange(obscuredAt[0], 1f, 1.2f);
 			Assert.InRange(Time.time, 2f, 2.2f);
+			Assert.False(cam.enabled);
+			Assert.False(trans.transitionObject.activeSelf);
 		}
 
 		[Fact]

@@ -99,7 +99,7 @@ namespace WozPickBonusTests
 			picked.Clear();
 			mults.Clear();
 			ConfigMath math = GameMath();
-			fs = FreeSpinGame(Sounds("sound", 1));
+			fs = FreeSpinGame(Sounds("sound", 1, "bonus_pick_music_A"));
 			math.bonusGame = fs;
 
 			proto = Add<PickPrototype>("pick prototype");
@@ -296,6 +296,13 @@ namespace WozPickBonusTests
 
 			Assert.Equal(18, gems.Count);
 			Assert.Equal(picked.Sum() + gems.Sum(), woz.GetCreditsWon());
+			// The looping pick music fades out and the witch's fire goes out with the bonus.
+			for (int i = 0; i < 10; i++)
+			{
+				Step();
+			}
+			Assert.DoesNotContain(woz.soundMgr.GetComponents<AudioSource>(), s => s.isPlaying && s.clip.name == "bonus_pick_music_A");
+			Assert.False(woz.witchFirePS.gameObject.activeSelf);
 		}
 
 		[Fact]
