@@ -121,15 +121,11 @@ public class CustomFont : MonoBehaviour
             sgo.Visible =   vis;
         }
 
-        // Renderers are only toggled when sprites were found, so a mesh-only number is left as it
-        // was.
-        if (sprites.Length > 0)
+        // Renderers are toggled too, so mesh-glyph numbers are shown and hidden as well.
+        var mrs = numGo.GetComponentsInChildren<Renderer>();
+        foreach (var mr in mrs)
         {
-            var mrs = numGo.GetComponentsInChildren<Renderer>();
-            foreach (var mr in mrs)
-            {
-                mr.enabled = vis;
-            }
+            mr.enabled = vis;
         }
     }
    

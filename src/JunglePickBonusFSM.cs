@@ -598,7 +598,7 @@ public class JunglePickBonusFSM : MonoBehaviour, IBonus, ICamera, IPick
                     float time = animS.normalizedTime;
                     t.junglePathAnimation.Stop();
                     t.junglePathAnimation.Play();
-                    animS.time = time;
+                    animS.normalizedTime = time;
                     break;
                 }
             }
@@ -778,8 +778,7 @@ public class JunglePickBonusFSM : MonoBehaviour, IBonus, ICamera, IPick
             t.ShowHud(false, false, false, false);
             t.summaryComplete = false;
             t.transitionSwitch = false;
-            // The handler is added each time this state is entered and is never removed, so a
-            // later summary calls SummaryComplete once more for every summary before it.
+            // The handler is added each time this state is entered and removed as it is left.
             t.summaryScreen.SummaryOverCB += t.SummaryComplete;
             // Credits and multiplier are cast to int for display.
             t.summaryScreen.DoSummaryScreen(SummaryScreen.ESummaryType.EST_credits, (int)t.bonusCreditsWon, (int)t.bonusMultiplierWon, 2.0f);
@@ -788,6 +787,7 @@ public class JunglePickBonusFSM : MonoBehaviour, IBonus, ICamera, IPick
 
         public override void DoBeforeLeaving(JunglePickBonusFSM t)
         {
+            t.summaryScreen.SummaryOverCB -= t.SummaryComplete;
         }
     }
 

@@ -80,6 +80,7 @@ public class ReelGameObjectFSM : MonoBehaviour, IReelGameObject {
 		
 		public override void DoBeforeLeaving(ReelGameObjectFSM t)
 		{
+			t.readyToSkillStop 	= false;
 			t.SetSplice();
 		}
 	}
@@ -451,6 +452,8 @@ public class ReelGameObjectFSM : MonoBehaviour, IReelGameObject {
 	public void Spin(int stop, float delay, float duration, bool keepSpinning)
 	{
 		curStartLag 		= delay;
+		spinDuration 		= duration;
+		this.keepSpinning 	= keepSpinning;
 
 		stopPositionIndex 	= stop;
 		
@@ -675,7 +678,7 @@ public class ReelGameObjectFSM : MonoBehaviour, IReelGameObject {
 			}
 		}
 		
-		return NormalizedStopIndex(centerSym.StopIndex);
+		return NormalizedStopIndex(centerSym.StopIndex + idx);
 	}
 	
 	public Transform GetTransformAtIndex(int idx)

@@ -59,12 +59,13 @@ public class TornadoShaderUpdate : MonoBehaviour {
 	void Start () {
 		FindRainbowObjects();
 		oldPos = transform.position;
+		Shader.SetGlobalFloat("_worldX1", oldPos.x);
 		EffectEnable(false);
 	}
 	
 	// Update is called once per frame
 	void Update () {
-		// The global is written only when the position changes and tracking is on.
+		// After Start, the global is written only when the position changes and tracking is on.
 		if ((oldPos != transform.position) && track)
 		{
 			Shader.SetGlobalFloat("_worldX1", transform.position.x);
