@@ -301,7 +301,7 @@ namespace WozPickBonusTests
 			{
 				Step();
 			}
-			Assert.DoesNotContain(woz.soundMgr.GetComponents<AudioSource>(), s => s.isPlaying && s.clip.name == "bonus_pick_music_A");
+			Assert.Equal(0, FeatureTests.Feature.Playing(woz.soundMgr, "bonus_pick_music_A"));
 			Assert.False(woz.witchFirePS.gameObject.activeSelf);
 		}
 
